@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using System.Printing;
+
+namespace Dorrovia.Core
+{
+    public class PrinterHelper
+    {
+        /// <summary>
+        /// Returns the names of local printer queues and connected network printer queues. The list
+        /// is in the order the print server returns them and can be empty.
+        /// </summary>
+        public static List<string> GetPrinters()
+        {
+            var list = new List<string>();
+
+            var printQueues = new LocalPrintServer().GetPrintQueues(
+                new[] { EnumeratedPrintQueueTypes.Local, EnumeratedPrintQueueTypes.Connections });
+
+            foreach (var printQueue in printQueues)
+            {
+                list.Add(printQueue.Name);
+            }
+
+            return list;
+        }
+    }
+}

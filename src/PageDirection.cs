@@ -1,0 +1,18 @@
+namespace Dorrovia
+{
+    /// <summary>
+    /// Declared order fixes the underlying values; reordering would change saved settings that are
+    /// stored as numbers.
+    /// </summary>
+    public enum PageDirection
+    {
+        오른쪽, 왼쪽
+    }
+    /// <summary>
+    /// Only 세로 takes the portrait print path.
+    /// </summary>
+    public enum PageOrientation
+    {
+        가로, 세로
+    }
+}
