@@ -1,4 +1,5 @@
 using DeviceId;
+using Dorrovia.Services;
 using System.Runtime.Serialization.Json;
 
 namespace Dorrovia

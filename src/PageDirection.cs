@@ -15,4 +15,26 @@ namespace Dorrovia
     {
         가로, 세로
     }
+    /// <summary>
+    /// Rectangle comes first, so it is the default of a new Settings.
+    /// </summary>
+    public enum MarkingType
+    {
+        Rectangle, Ellipse
+    }
+    /// <summary>
+    /// TicketPrint takes the value 0 as a win.
+    /// </summary>
+    public enum BetType
+    {
+        Win, Draw, Lose
+    }
+    public enum TextSize
+    {
+        Small, Medium, Large
+    }
+    public enum Theme
+    {
+        Dark, Light
+    }
 }

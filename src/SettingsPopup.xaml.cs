@@ -9,6 +9,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Dorrovia.Entities;
 using Dorrovia.Core;
+using Dorrovia.Services;
 
 namespace Dorrovia
 {
@@ -16,7 +17,7 @@ namespace Dorrovia
     {
         private readonly Configuration _config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
         private readonly SettingsInfo _settings = new SettingsInfo();
-        private readonly ServiceManager _serviceManager = new ServiceManager("https://api.example/");
+        private readonly ServiceManager _serviceManager = new ServiceManager(AppSettings.Host);
 
         public SettingsPopup()
         {

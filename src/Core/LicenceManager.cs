@@ -1,6 +1,7 @@
 using DeviceId;
 using DeviceId.Encoders;
 using DeviceId.Formatters;
+using Dorrovia.Services;
 using System.Threading.Tasks;
 
 namespace Dorrovia.Core

@@ -2,6 +2,7 @@ using System;
 using System.Net.Http;
 using System.Threading.Tasks;
 using DeviceId;
+using Dorrovia.Services;
 
 namespace Dorrovia.Core;
 
@@ -14,6 +15,17 @@ internal class ServiceManager
     private const string ApiKey = "YOUR-API-KEY";
     private readonly string _key;
     private readonly OpenApiClient _client;
+
+    public ServiceManager(string host)
+    {
+        _key = new DeviceIdBuilder()
+                .OnWindows(windows => windows
+                    .AddWindowsDeviceId()
+                    .AddMachineGuid()
+                    .AddWindowsProductId())
+                .ToString();
+        _client = new OpenApiClient(host);
+    }
 
     public async Task RegistAsync()
     {
@@ -37,7 +49,7 @@ internal class ServiceManager
     /// Notices are requested without the PC key. The paging and search arguments are passed through
     /// unchanged and may be null.
     /// </summary>
-    public Task<NoticeListResponse?> GetNoticesAsync(int? page, int? pageSize, string? searchType, string? searchTerm)
+    public Task<NoticeListResponse?> GetNoticesAsync(int? page, int? pageSize, string? searchType = null, string? searchTerm = null)
     {
         return _client.GetNoticesAsync(page, pageSize, searchType, searchTerm);
     }

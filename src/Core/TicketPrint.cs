@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Printing;
-using static Dorrovia.Legacy.StaticFields;
 
 namespace Dorrovia.Core
 {
@@ -567,8 +566,8 @@ namespace Dorrovia.Core
 
             Border border = new Border { Width = (IsPortrait ? offsetX : offsetY) * 3.779527, Height = (IsPortrait ? offsetY : offsetX) * 3.779527 };
             // A corner radius of 10 units rounds a mark of about 12 x 7.6 units into a pill shape.
-            // The 네모 marking type keeps the corners square.
-            Border border2 = new Border { CornerRadius = new CornerRadius(MarkingType == MarkingType.네모 ? 0 : 10), Background = new SolidColorBrush(Colors.Black), Width = (IsPortrait ? offsetX * MarkWRate : offsetY * MarkHRate) * 3.779527, Height = (IsPortrait ? offsetY * MarkHRate : offsetX * MarkWRate) * 3.779527 };
+            // The Rectangle marking type keeps the corners square.
+            Border border2 = new Border { CornerRadius = new CornerRadius(MarkingType == MarkingType.Rectangle ? 0 : 10), Background = new SolidColorBrush(Colors.Black), Width = (IsPortrait ? offsetX * MarkWRate : offsetY * MarkHRate) * 3.779527, Height = (IsPortrait ? offsetY * MarkHRate : offsetX * MarkWRate) * 3.779527 };
             border.Child = border2;
 
             FixedPage.SetLeft(border, left);

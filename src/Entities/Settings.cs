@@ -192,6 +192,16 @@ namespace Dorrovia.Entities
         [JsonIgnore]
         public static List<PageSetting> RecommendedModels => Const.RecommendedModels;
 
+        /// <summary>
+        /// The choices of the layout rows' combo boxes: one item per enum value, VALUE the value
+        /// and LABEL its name.
+        /// </summary>
+        public static List<object> OrientationTypes { get; } = EnumItems<PageOrientation>();
+        public static List<object> DirectionTypes { get; } = EnumItems<PageDirection>();
+
+        private static List<object> EnumItems<T>() where T : struct, Enum =>
+            Enum.GetValues<T>().Select(value => (object)new { VALUE = value, LABEL = value.ToString() }).ToList();
+
         public event PropertyChangedEventHandler? PropertyChanged;
 
         protected virtual void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string? propertyName = null)
