@@ -22,7 +22,6 @@ namespace Dorrovia
         public SettingsPopup()
         {
             InitializeComponent();
-            DataContext = _settings;
 
             // The indexer returns null for a missing key, so a config file without "pc_name"
             // throws here; "passwords", "settings1" and "settings2" below have no such guard
@@ -81,6 +80,14 @@ namespace Dorrovia
                 "Dark" => Theme.Dark,
                 _ => Theme.Dark,
             };
+
+            // The radios of the stored values open checked. The context is set last, so that the
+            // bindings read the settings loaded above.
+            foreach (var radio in textSizePanel.Children.OfType<RadioButton>().Concat(themePanel.Children.OfType<RadioButton>()))
+            {
+                radio.IsChecked = radio.Tag.Equals(_settings.TextSize) || radio.Tag.Equals(_settings.Theme);
+            }
+            DataContext = _settings;
         }
 
         /// <summary>
@@ -361,8 +368,11 @@ namespace Dorrovia
 
         private void RadioButton_Checked(object sender, RoutedEventArgs e)
         {
-            // A Checked event writes both values together, so whichever group changed, the stored
-            // text size and theme stay in step with _settings.
+            // The chosen radio's value is set first. A Checked event writes both values together,
+            // so whichever group changed, the stored text size and theme stay in step with
+            // _settings.
+            if (sender is RadioButton { Tag: TextSize textSize }) _settings.TextSize = textSize;
+            if (sender is RadioButton { Tag: Theme theme }) _settings.Theme = theme;
             _config.AppSettings.Settings["text_size"].Value = _settings.TextSize.ToString();
             _config.AppSettings.Settings["theme"].Value = _settings.Theme.ToString();
             _config.Save();

@@ -96,14 +96,17 @@ namespace Dorrovia
                 _ => "b"
             };
 
+            await DoScript();
+
             string url = $"{Legacy.Const.Domain}?s={textSizeBk}&t={themeBk}";
             webView.Source = new Uri(url);
         }
 
         /// <summary>
-        /// DoScript is called nowhere in these files, so these flags are never injected.
+        /// Tells the page that it runs inside the program; InitializeAsync registers it before the
+        /// first navigation.
         /// </summary>
-        private async void DoScript()
+        private async Task DoScript()
         {
             string useMenuSbs = "true";
             string useMenuSmp = "false";

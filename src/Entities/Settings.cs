@@ -18,6 +18,10 @@ namespace Dorrovia.Entities
         [JsonIgnore]
         public List<string> Printers { get; set; } = [];
         public string PrinterName { get; set; } = "";
+        /// <summary>
+        /// The 설명 box's text, saved with the settings.
+        /// </summary>
+        public string DescriptionTextBoxText { get; set; } = "";
         public List<PageSetting> PageSettings { get; set; } = [];
         /// <summary>
         /// These multiply the inner mark size in TicketPrint.GetMark. A value of 1 gives the base
@@ -42,6 +46,12 @@ namespace Dorrovia.Entities
         public double TopMargin { get; set; }
         public PageOrientation Orientation { get; set; }
         public PageDirection Direction { get; set; }
+
+        /// <summary>
+        /// What the 추천 모델 list shows for a model.
+        /// </summary>
+        [JsonIgnore]
+        public string DisplayText => Name;
 
         private bool _isEditing;
 
