@@ -71,6 +71,14 @@ public class ServiceManagerTests(ApiServerFixture server) : IClassFixture<ApiSer
     }
 
     [Fact]
+    public async Task StatusThatIsNoSuccessThrows()
+    {
+        var serviceManager = new ServiceManager(server.Host + "missing/");
+
+        await Assert.ThrowsAsync<HttpRequestException>(serviceManager.RegistAsync);
+    }
+
+    [Fact]
     public async Task NoticesComeFiveToAPage()
     {
         var response = await new ServiceManager(server.Host).GetNoticesAsync(2, 5);
