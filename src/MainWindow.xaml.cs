@@ -52,7 +52,7 @@ namespace Dorrovia
 
             if (result == false) return;
 
-            if (_config.AppSettings.Settings["passwords"].Value != passwordsPopup.Passwords)
+            if (AppSettings.UnprotectPassword(_config.AppSettings.Settings["passwords"].Value) != passwordsPopup.Passwords)
             {
                 MessageBox.Show("비밀번호가 일치하지 않습니다.");
                 return;

@@ -12,8 +12,8 @@ namespace Dorrovia
         public static List<string> GetPrinters()
         {
             var printers = new List<string>();
-            var printServer = new LocalPrintServer();
-            var printQueues = printServer.GetPrintQueues(new[]
+            using var printServer = new LocalPrintServer();
+            using var printQueues = printServer.GetPrintQueues(new[]
             {
                 EnumeratedPrintQueueTypes.Local,
                 EnumeratedPrintQueueTypes.Connections
@@ -22,6 +22,7 @@ namespace Dorrovia
             foreach (var queue in printQueues)
             {
                 printers.Add(queue.Name);
+                queue.Dispose();
             }
 
             return printers;

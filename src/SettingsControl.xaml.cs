@@ -320,14 +320,14 @@ namespace Dorrovia
             {
                 settingLeftMarginTextBox.Text = "0";
             }
-            double leftMargin = double.Parse(settingLeftMarginTextBox.Text);
+            if (!double.TryParse(settingLeftMarginTextBox.Text, out double leftMargin)) return;
 
             // null 체크 후 파싱 - 비어있으면 기본값 0.0 사용
             if (string.IsNullOrWhiteSpace(settingTopMarginTextBox.Text))
             {
                 settingTopMarginTextBox.Text = "0";
             }
-            double topMargin = double.Parse(settingTopMarginTextBox.Text);
+            if (!double.TryParse(settingTopMarginTextBox.Text, out double topMargin)) return;
 
             // The combo box index is cast straight to the enum, so the ComboBoxItem order in the
             // XAML has to match the enum values; RecommendedModel_SelectionChanged relies on the
@@ -385,7 +385,8 @@ namespace Dorrovia
         private static bool IsNumberAllowed(string text)
         {
             // Only digits and dots are accepted. A single typed character is checked on its own,
-            // so a text such as "1.2.3" can still be built up one key at a time.
+            // so a text such as "1.2.3" can still be built up one key at a time; the Add button then
+            // adds nothing.
             return Regex.IsMatch(text, "^[0-9\\.]+$");
         }
 

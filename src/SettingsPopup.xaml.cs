@@ -27,7 +27,7 @@ namespace Dorrovia
             // throws here; "passwords", "settings1" and "settings2" below have no such guard
             // either.
             _settings.PCName = _config.AppSettings.Settings["pc_name"].Value;
-            _settings.Passwords = _config.AppSettings.Settings["passwords"].Value;
+            _settings.Passwords = AppSettings.UnprotectPassword(_config.AppSettings.Settings["passwords"].Value);
 
             // A JSON "null" literal yields null, which falls back to a fresh Settings.
             _settings.Settings1 = JsonSerializer.Deserialize<Settings>(_config.AppSettings.Settings["settings1"].Value) ?? new Settings();
@@ -286,7 +286,7 @@ namespace Dorrovia
             _settings.Passwords = passwords.Password;
 
             _config.AppSettings.Settings["pc_name"].Value = _settings.PCName;
-            _config.AppSettings.Settings["passwords"].Value = _settings.Passwords;
+            _config.AppSettings.Settings["passwords"].Value = AppSettings.ProtectPassword(_settings.Passwords);
             _config.AppSettings.Settings["settings1"].Value = JsonSerializer.Serialize(_settings.Settings1);
             _config.AppSettings.Settings["settings2"].Value = JsonSerializer.Serialize(_settings.Settings2);
             _config.AppSettings.Settings["text_size"].Value = _settings.TextSize.ToString();
@@ -362,7 +362,7 @@ namespace Dorrovia
         private void passwords_LostFocus(object sender, RoutedEventArgs e)
         {
             _settings.Passwords = passwords.Password;
-            _config.AppSettings.Settings["passwords"].Value = _settings.Passwords;
+            _config.AppSettings.Settings["passwords"].Value = AppSettings.ProtectPassword(_settings.Passwords);
             _config.Save();
         }
 

@@ -122,7 +122,8 @@ namespace Dorrovia
         {
             // TryGetWebMessageAsString throws when the page posts a non-string message, and Parse
             // throws on text that is not JSON.
-            var json = JsonDocument.Parse(args.TryGetWebMessageAsString()).RootElement;
+            using var document = JsonDocument.Parse(args.TryGetWebMessageAsString());
+            var json = document.RootElement;
             if (!json.TryGetProperty("data", out var dataJson))
                 return;
 

@@ -13,12 +13,14 @@ namespace Dorrovia.Core
         {
             var list = new List<string>();
 
-            var printQueues = new LocalPrintServer().GetPrintQueues(
+            using var printServer = new LocalPrintServer();
+            using var printQueues = printServer.GetPrintQueues(
                 new[] { EnumeratedPrintQueueTypes.Local, EnumeratedPrintQueueTypes.Connections });
 
             foreach (var printQueue in printQueues)
             {
                 list.Add(printQueue.Name);
+                printQueue.Dispose();
             }
 
             return list;

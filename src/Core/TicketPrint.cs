@@ -70,8 +70,9 @@ namespace Dorrovia.Core
 
             // The printer is matched by exact name. If it is not found, the user picks one in the
             // dialog, and cancelling the dialog ends the call without printing.
-            var printQueue = new LocalPrintServer().GetPrintQueues()
-                                                    .FirstOrDefault(p => p.Name == defaultPrintName);
+            using var printServer = new LocalPrintServer();
+            using var printQueues = printServer.GetPrintQueues();
+            using var printQueue = printQueues.FirstOrDefault(p => p.Name == defaultPrintName);
             if (printQueue == null)
             {
                 if (pd.ShowDialog() != true)
@@ -326,8 +327,9 @@ namespace Dorrovia.Core
             FixedDocument fdoc = new();
             PrintDialog pd = new();
 
-            var printQueue = new LocalPrintServer().GetPrintQueues()
-                                                    .FirstOrDefault(p => p.Name == defaultPrintName);
+            using var printServer = new LocalPrintServer();
+            using var printQueues = printServer.GetPrintQueues();
+            using var printQueue = printQueues.FirstOrDefault(p => p.Name == defaultPrintName);
             if (printQueue == null)
             {
                 if (pd.ShowDialog() != true)

@@ -46,11 +46,11 @@ namespace Dorrovia.Legacy
             PrintDialog pd = new PrintDialog();
 
             //2-2. Print 할 프린터를 찾는다.
-            var printServer = new LocalPrintServer();
-            var printQueues = printServer.GetPrintQueues();
+            using var printServer = new LocalPrintServer();
+            using var printQueues = printServer.GetPrintQueues();
             // Match by exact queue name; when no queue matches, the user picks a printer and
             // cancelling prints nothing.
-            var targetQueue = printQueues.FirstOrDefault(p => p.Name == G.SELECTED_PRINTER);
+            using var targetQueue = printQueues.FirstOrDefault(p => p.Name == G.SELECTED_PRINTER);
 
             // 찾은 프린터를 선택
             if (targetQueue != null)
@@ -357,9 +357,9 @@ namespace Dorrovia.Legacy
             PrintDialog pd = new PrintDialog();
 
             //2-2. Print 할 프린터를 찾는다.
-            var printServer = new LocalPrintServer();
-            var printQueues = printServer.GetPrintQueues();
-            var targetQueue = printQueues.FirstOrDefault(p => p.Name == G.SELECTED_PRINTER);
+            using var printServer = new LocalPrintServer();
+            using var printQueues = printServer.GetPrintQueues();
+            using var targetQueue = printQueues.FirstOrDefault(p => p.Name == G.SELECTED_PRINTER);
 
             if (targetQueue != null)
             {
