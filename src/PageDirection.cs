@@ -22,9 +22,6 @@ namespace Dorrovia
     {
         Rectangle, Ellipse
     }
-    /// <summary>
-    /// TicketPrint takes the value 0 as a win.
-    /// </summary>
     public enum BetType
     {
         Win, Draw, Lose

@@ -64,7 +64,6 @@ namespace Dorrovia.Core
                 PrintLandscape(carts); return;
             }
 
-            // FixedDocument => fdoc
             FixedDocument fdoc = new();
             PrintDialog pd = new();
 
@@ -95,15 +94,14 @@ namespace Dorrovia.Core
             // 인쇄
             if (carts.Count > 0)
             {
-                // This local variable hides the ps field inside the loop. It is the ticket counter
-                // appended to the label.
-                int ps = 0;
+                // The ticket counter appended to the label.
+                int ticketNumber = 0;
                 // The hh format gives a 12-hour clock, for example "[03:15]-".
                 string printName = DeviceName + " " + DateTime.Now.ToString("[hh:mm]-");
                 foreach (var cart in carts)
                 {
-                    ps++;
-                    var str = printName + ps;
+                    ticketNumber++;
+                    var ticketLabel = printName + ticketNumber;
                     string printTxt = "";
                     FixedPage fpage = new() { Width = fdoc.DocumentPaginator.PageSize.Width, Height = fdoc.DocumentPaginator.PageSize.Height };
 
@@ -111,7 +109,7 @@ namespace Dorrovia.Core
                     int n;
                     // The cast truncates the amount, and only whole digits from 100 up to 100000
                     // are marked below.
-                    int matchCnt = (int)cart.PurchaseAmt;
+                    int purchaseAmt = (int)cart.PurchaseAmt;
 
                     // Each match takes one band 14.95 mm further down the slip. The empty-cart
                     // layout has 10 bands, numbered 0 to 9.
@@ -124,44 +122,44 @@ namespace Dorrovia.Core
                         // For 1234 the marks land at columns 11, 10, 9 and 8, because x = left +
                         // (12 - digit) * pitchMark. Values above 9999 lose their higher digits.
                         n = matchSeq / 1000 % 10;
-                        y = OffsetTopMm * 3.779527;
-                        y += j * 14.95 * 3.779527;
+                        y = OffsetTopMm * Const.MmSize;
+                        y += j * Const.MatchHMm * Const.MmSize;
                         y += 4.9133851;
-                        x = OffsetLeftMm * 3.779527;
+                        x = OffsetLeftMm * Const.MmSize;
                         x += (12 - n) * pitchMark;
                         fpage.Children.Add(GetMark(x, y));
                         printTxt += n.ToString();
 
                         n = (matchSeq / 100) % 10;
                         y += pitchX;
-                        x = OffsetLeftMm * 3.779527;
+                        x = OffsetLeftMm * Const.MmSize;
                         x += (12 - n) * pitchMark;
                         fpage.Children.Add(GetMark(x, y));
                         printTxt += n.ToString();
 
                         n = (matchSeq / 10) % 10;
                         y += pitchX;
-                        x = OffsetLeftMm * 3.779527;
+                        x = OffsetLeftMm * Const.MmSize;
                         x += (12 - n) * pitchMark;
                         fpage.Children.Add(GetMark(x, y));
                         printTxt += n.ToString();
 
                         n = matchSeq % 10;
                         y += pitchX;
-                        x = OffsetLeftMm * 3.779527;
+                        x = OffsetLeftMm * Const.MmSize;
                         x += (12 - n) * pitchMark;
                         fpage.Children.Add(GetMark(x, y));
                         printTxt += n.ToString();
 
                         // The result mark is placed in the same band starting at row two. A
-                        // nonzero BetType moves it down one row, and Lose moves it down one more
-                        // row.
-                        y = OffsetTopMm * 3.779527;
-                        y += j * 14.95 * 3.779527;
+                        // BetType other than Win moves it down one row, and Lose moves it down one
+                        // more row.
+                        y = OffsetTopMm * Const.MmSize;
+                        y += j * Const.MatchHMm * Const.MmSize;
                         y += 4.9133851;
                         y += pitchX;
 
-                        if ((int)m.BetType != 0)
+                        if (m.BetType != BetType.Win)
                         {
                             y += pitchX;
                         }
@@ -170,7 +168,7 @@ namespace Dorrovia.Core
                             y += pitchX;
                         }
 
-                        x = OffsetLeftMm * 3.779527;
+                        x = OffsetLeftMm * Const.MmSize;
                         x += pitchMark;
                         fpage.Children.Add(GetMark(x, y));
                         printTxt += m.BetType == BetType.Lose ? "패" : m.BetType == BetType.Draw ? "무" : "승";
@@ -185,9 +183,9 @@ namespace Dorrovia.Core
                         }
                         // The label text is rotated in GetText, and each match's label is stepped
                         // 4 mm to the left.
-                        x = OffsetLeftMm * 3.779527 + 12 * pitchMark;
-                        x -= j * 4 * 3.779527;
-                        y = OffsetTopMm * 3.779527;
+                        x = OffsetLeftMm * Const.MmSize + 12 * pitchMark;
+                        x -= j * 4 * Const.MmSize;
+                        y = OffsetTopMm * Const.MmSize;
                         y += 664.62982295;
                         fpage.Children.Add(GetText(x, y, printTxt));
 
@@ -195,10 +193,10 @@ namespace Dorrovia.Core
                     }
 
                     // 구입수량
-                    n = matchCnt / 100000 % 10;
-                    y = OffsetTopMm * 3.779527;
+                    n = purchaseAmt / 100000 % 10;
+                    y = OffsetTopMm * Const.MmSize;
                     y += 598.2991241;
-                    x = OffsetLeftMm * 3.779527;
+                    x = OffsetLeftMm * Const.MmSize;
                     if (n != 0)
                     {
                         fpage.Children.Add(GetMark(x, y));
@@ -208,7 +206,7 @@ namespace Dorrovia.Core
                     // then the 2 cell, then the 3 cell.
                     for (int i = 4; i > 1; i--)
                     {
-                        n = matchCnt / (int)Math.Pow(10, i) % 10;
+                        n = purchaseAmt / (int)Math.Pow(10, i) % 10;
                         x += pitchMark;
                         if (n >= 5) { fpage.Children.Add(GetMark(x, y)); }
                         x += pitchMark;
@@ -228,11 +226,11 @@ namespace Dorrovia.Core
                         }
                     }
                     // 발행처와 티켓번호
-                    x = OffsetLeftMm * 3.779527 + 12 * pitchMark;
-                    x -= 44 * 3.779527;
-                    y = OffsetTopMm * 3.779527;
+                    x = OffsetLeftMm * Const.MmSize + 12 * pitchMark;
+                    x -= 44 * Const.MmSize;
+                    y = OffsetTopMm * Const.MmSize;
                     y += 664.62982295;
-                    fpage.Children.Add(GetText(x, y, str));
+                    fpage.Children.Add(GetText(x, y, ticketLabel));
 
                     PageContent pc = new PageContent();
                     // For slips fed the other way, the whole page is rotated 180 degrees about a
@@ -240,7 +238,7 @@ namespace Dorrovia.Core
                     // grid.
                     if (IsTopLeft)
                     {
-                        RotateTransform rotateTransform = new(180, (OffsetLeftMm + 32) * 3.779527, (OffsetTopMm + 90) * 3.779527);
+                        RotateTransform rotateTransform = new(180, (OffsetLeftMm + 32) * Const.MmSize, (OffsetTopMm + 90) * Const.MmSize);
                         fpage.RenderTransform = rotateTransform;
                     }
                     pc.Child = fpage;
@@ -258,9 +256,9 @@ namespace Dorrovia.Core
                 {
                     for (int i = 0; i < 10; i++)
                     {
-                        y = OffsetTopMm * 3.779527;
-                        y += j * 14.95 * 3.779527;
-                        x = OffsetLeftMm * 3.779527;
+                        y = OffsetTopMm * Const.MmSize;
+                        y += j * Const.MatchHMm * Const.MmSize;
+                        x = OffsetLeftMm * Const.MmSize;
                         y += 4.9133851;
                         x += (12 - i) * pitchMark;
                         fpage.Children.Add(GetMark(x, y));
@@ -271,11 +269,11 @@ namespace Dorrovia.Core
                         y += pitchX;
                         fpage.Children.Add(GetMark(x, y));
                     }
-                    y = OffsetTopMm * 3.779527;
-                    y += j * 14.95 * 3.779527;
+                    y = OffsetTopMm * Const.MmSize;
+                    y += j * Const.MatchHMm * Const.MmSize;
                     y += 4.9133851;
                     y += pitchX;
-                    x = OffsetLeftMm * 3.779527;
+                    x = OffsetLeftMm * Const.MmSize;
                     x += pitchMark;
                     fpage.Children.Add(GetMark(x, y));
                     y += pitchX;
@@ -283,9 +281,9 @@ namespace Dorrovia.Core
                     y += pitchX;
                     fpage.Children.Add(GetMark(x, y));
                 }
-                y = OffsetTopMm * 3.779527;
+                y = OffsetTopMm * Const.MmSize;
                 y += 598.2991241;
-                x = OffsetLeftMm * 3.779527;
+                x = OffsetLeftMm * Const.MmSize;
                 fpage.Children.Add(GetMark(x, y));
                 for (int i = 4; i > 1; i--)
                 {
@@ -301,7 +299,7 @@ namespace Dorrovia.Core
                 PageContent pc = new PageContent();
                 if (IsTopLeft)
                 {
-                    RotateTransform rotateTransform = new(180, (OffsetLeftMm + 32) * 3.779527, (OffsetTopMm + 90) * 3.779527);
+                    RotateTransform rotateTransform = new(180, (OffsetLeftMm + 32) * Const.MmSize, (OffsetTopMm + 90) * Const.MmSize);
                     fpage.RenderTransform = rotateTransform;
                 }
                 pc.Child = fpage;
@@ -311,9 +309,6 @@ namespace Dorrovia.Core
 
 
 
-            DocumentViewer dv = new();
-            dv.Document = fdoc;
-            // The DocumentViewer is never shown, and printing goes through the paginator directly.
             pd.PrintDocument(fdoc.DocumentPaginator, "My OCR document");
         }
 
@@ -323,7 +318,6 @@ namespace Dorrovia.Core
         /// </summary>
         private void PrintLandscape(ICollection<CartInfo> carts)
         {
-            // FixedDocument => fdoc
             FixedDocument fdoc = new();
             PrintDialog pd = new();
 
@@ -348,18 +342,18 @@ namespace Dorrovia.Core
             // 인쇄
             if (carts.Count > 0)
             {
-                int ps = 0;
+                int ticketNumber = 0;
                 string printName = DeviceName + " " + DateTime.Now.ToString("[hh:mm]-");
                 foreach (var cart in carts)
                 {
-                    ps++;
-                    var str = printName + ps;
+                    ticketNumber++;
+                    var ticketLabel = printName + ticketNumber;
                     string printTxt = "";
                     FixedPage fpage = new() { Width = fdoc.DocumentPaginator.PageSize.Width, Height = fdoc.DocumentPaginator.PageSize.Height };
 
                     double x, y;
                     int n;
-                    int matchCnt = (int)cart.PurchaseAmt;
+                    int purchaseAmt = (int)cart.PurchaseAmt;
 
                     int j = 0; // 세로 줄 0~9
                     foreach (var m in cart.Matches)
@@ -367,10 +361,10 @@ namespace Dorrovia.Core
                         int matchSeq = m.MatchSeq;
                         printTxt = "";
                         n = matchSeq / 1000 % 10;
-                        x = OffsetLeftMm * 3.779527;
-                        x += j * 14.95 * 3.779527;
+                        x = OffsetLeftMm * Const.MmSize;
+                        x += j * Const.MatchHMm * Const.MmSize;
                         x += 4.9133851;
-                        y = OffsetTopMm * 3.779527;
+                        y = OffsetTopMm * Const.MmSize;
                         // In landscape a digit's row is n * pitchMark from the top margin, so 0 is
                         // at the top. Portrait counts columns from 12 downward instead.
                         y += n * pitchMark;
@@ -381,31 +375,31 @@ namespace Dorrovia.Core
 
                         n = (matchSeq / 100) % 10;
                         x += pitchX;
-                        y = OffsetTopMm * 3.779527;
+                        y = OffsetTopMm * Const.MmSize;
                         y += n * pitchMark;
                         fpage.Children.Add(GetMark(x, y));
                         printTxt += n.ToString();
 
                         n = (matchSeq / 10) % 10;
                         x += pitchX;
-                        y = OffsetTopMm * 3.779527;
+                        y = OffsetTopMm * Const.MmSize;
                         y += n * pitchMark;
                         fpage.Children.Add(GetMark(x, y));
                         printTxt += n.ToString();
 
                         n = matchSeq % 10;
                         x += pitchX;
-                        y = OffsetTopMm * 3.779527;
+                        y = OffsetTopMm * Const.MmSize;
                         y += n * pitchMark;
                         fpage.Children.Add(GetMark(x, y));
                         printTxt += n.ToString();
 
-                        x = OffsetLeftMm * 3.779527;
-                        x += j * 14.95 * 3.779527;
+                        x = OffsetLeftMm * Const.MmSize;
+                        x += j * Const.MatchHMm * Const.MmSize;
                         x += 4.9133851;
                         x += pitchX;
 
-                        if ((int)m.BetType != 0)
+                        if (m.BetType != BetType.Win)
                         {
                             x += pitchX;
                         }
@@ -414,7 +408,7 @@ namespace Dorrovia.Core
                             x += pitchX;
                         }
 
-                        y = OffsetTopMm * 3.779527;
+                        y = OffsetTopMm * Const.MmSize;
                         y += 11 * pitchMark;
                         fpage.Children.Add(GetMark(x, y));
                         printTxt += m.BetType == BetType.Lose ? "패" : m.BetType == BetType.Draw ? "무" : "승";
@@ -428,20 +422,20 @@ namespace Dorrovia.Core
                             printTxt += " " + m.HomeName;
                         }
 
-                        x = OffsetLeftMm * 3.779527;
+                        x = OffsetLeftMm * Const.MmSize;
                         x += 664.62982295;
-                        y = OffsetTopMm * 3.779527;
-                        y += j * 4 * 3.779527;
+                        y = OffsetTopMm * Const.MmSize;
+                        y += j * 4 * Const.MmSize;
                         fpage.Children.Add(GetText(x, y, printTxt));
 
                         j++;
                     }
 
                     // 구입수량
-                    n = matchCnt / 100000 % 10;
-                    x = OffsetLeftMm * 3.779527;
+                    n = purchaseAmt / 100000 % 10;
+                    x = OffsetLeftMm * Const.MmSize;
                     x += 598.2991241;
-                    y = OffsetTopMm * 3.779527;
+                    y = OffsetTopMm * Const.MmSize;
                     y += 12 * pitchMark;
                     if (n != 0)
                     {
@@ -449,7 +443,7 @@ namespace Dorrovia.Core
                     }
                     for (int i = 4; i > 1; i--)
                     {
-                        n = matchCnt / (int)Math.Pow(10, i) % 10;
+                        n = purchaseAmt / (int)Math.Pow(10, i) % 10;
                         // y decreases, so the cells run 5, 3, 2, 1 upward from row 12.
                         y -= pitchMark;
                         if (n >= 5) { fpage.Children.Add(GetMark(x, y)); }
@@ -470,18 +464,18 @@ namespace Dorrovia.Core
                         }
                     }
                     // 발행처와 티켓번호
-                    x = OffsetLeftMm * 3.779527;
+                    x = OffsetLeftMm * Const.MmSize;
                     x += 664.62982295;
-                    y = OffsetTopMm * 3.779527;
-                    y += 44 * 3.779527;
-                    fpage.Children.Add(GetText(x, y, str));
+                    y = OffsetTopMm * Const.MmSize;
+                    y += 44 * Const.MmSize;
+                    fpage.Children.Add(GetText(x, y, ticketLabel));
 
                     PageContent pc = new PageContent();
                     if (IsTopLeft)
                     {
                         // The rotation point swaps the 90 mm and 32 mm offsets relative to
                         // portrait because the axes are swapped.
-                        RotateTransform rotateTransform = new(180, (OffsetLeftMm + 90) * 3.779527, (OffsetTopMm + 32) * 3.779527);
+                        RotateTransform rotateTransform = new(180, (OffsetLeftMm + 90) * Const.MmSize, (OffsetTopMm + 32) * Const.MmSize);
                         fpage.RenderTransform = rotateTransform;
                     }
                     pc.Child = fpage;
@@ -497,10 +491,10 @@ namespace Dorrovia.Core
                 {
                     for (int i = 0; i < 10; i++)
                     {
-                        x = OffsetLeftMm * 3.779527;
-                        x += j * 14.95 * 3.779527;
+                        x = OffsetLeftMm * Const.MmSize;
+                        x += j * Const.MatchHMm * Const.MmSize;
                         x += 4.9133851;
-                        y = OffsetTopMm * 3.779527;
+                        y = OffsetTopMm * Const.MmSize;
                         y += i * pitchMark;
                         fpage.Children.Add(GetMark(x, y));
                         x += pitchX;
@@ -510,11 +504,11 @@ namespace Dorrovia.Core
                         x += pitchX;
                         fpage.Children.Add(GetMark(x, y));
                     }
-                    x = OffsetLeftMm * 3.779527;
-                    x += j * 14.95 * 3.779527;
+                    x = OffsetLeftMm * Const.MmSize;
+                    x += j * Const.MatchHMm * Const.MmSize;
                     x += 4.9133851;
                     x += pitchX;
-                    y = OffsetTopMm * 3.779527;
+                    y = OffsetTopMm * Const.MmSize;
                     y += 11 * pitchMark;
                     fpage.Children.Add(GetMark(x, y));
                     x += pitchX;
@@ -522,9 +516,9 @@ namespace Dorrovia.Core
                     x += pitchX;
                     fpage.Children.Add(GetMark(x, y));
                 }
-                x = OffsetLeftMm * 3.779527;
+                x = OffsetLeftMm * Const.MmSize;
                 x += 598.2991241;
-                y = OffsetTopMm * 3.779527;
+                y = OffsetTopMm * Const.MmSize;
                 y += 12 * pitchMark;
                 fpage.Children.Add(GetMark(x, y));
                 for (int i = 4; i > 1; i--)
@@ -541,7 +535,7 @@ namespace Dorrovia.Core
                 PageContent pc = new PageContent();
                 if (IsTopLeft)
                 {
-                    RotateTransform rotateTransform = new(180, (OffsetLeftMm + 90) * 3.779527, (OffsetTopMm + 32) * 3.779527);
+                    RotateTransform rotateTransform = new(180, (OffsetLeftMm + 90) * Const.MmSize, (OffsetTopMm + 32) * Const.MmSize);
                     fpage.RenderTransform = rotateTransform;
                 }
                 pc.Child = fpage;
@@ -551,8 +545,6 @@ namespace Dorrovia.Core
 
 
 
-            DocumentViewer dv = new();
-            dv.Document = fdoc;
             pd.PrintDocument(fdoc.DocumentPaginator, "My OCR document");
         }
 
@@ -563,14 +555,11 @@ namespace Dorrovia.Core
         /// </summary>
         private Border GetMark(double left, double top)
         {
-            double offsetX = 3.15;
-            double offsetY = 2;
-
-            Border border = new Border { Width = (IsPortrait ? offsetX : offsetY) * 3.779527, Height = (IsPortrait ? offsetY : offsetX) * 3.779527 };
+            Border border = new Border { Width = (IsPortrait ? Const.MarkWMm : Const.MarkHMm) * Const.MmSize, Height = (IsPortrait ? Const.MarkHMm : Const.MarkWMm) * Const.MmSize };
             // A corner radius of 10 units rounds a mark of about 12 x 7.6 units into a pill shape.
             // The Rectangle marking type keeps the corners square.
-            Border border2 = new Border { CornerRadius = new CornerRadius(MarkingType == MarkingType.Rectangle ? 0 : 10), Background = new SolidColorBrush(Colors.Black), Width = (IsPortrait ? offsetX * MarkWRate : offsetY * MarkHRate) * 3.779527, Height = (IsPortrait ? offsetY * MarkHRate : offsetX * MarkWRate) * 3.779527 };
-            border.Child = border2;
+            Border innerBorder = new Border { CornerRadius = new CornerRadius(MarkingType == MarkingType.Rectangle ? 0 : 10), Background = new SolidColorBrush(Colors.Black), Width = (IsPortrait ? Const.MarkWMm * MarkWRate : Const.MarkHMm * MarkHRate) * Const.MmSize, Height = (IsPortrait ? Const.MarkHMm * MarkHRate : Const.MarkWMm * MarkWRate) * Const.MmSize };
+            border.Child = innerBorder;
 
             FixedPage.SetLeft(border, left);
             FixedPage.SetTop(border, top);
