@@ -1,4 +1,5 @@
 using Dorrovia.Core;
+using Dorrovia.Legacy;
 using System;
 using System.Configuration;
 using System.Diagnostics;
@@ -41,7 +42,7 @@ namespace Dorrovia
             }.ShowDialog();
         }
 
-        private void SettingName_Click(object sender, RoutedEventArgs e)
+        private void SettingsButton_Click(object sender, RoutedEventArgs e)
         {
             var passwordsPopup = new PasswordsPopup
             {
@@ -118,16 +119,16 @@ namespace Dorrovia
                 }
 
                 // 마지막 확인한 공지번호와 다르면 팝업 표시
-                if (lastNoticeNumber != 3) // 3는 공지
+                if (lastNoticeNumber != Const.LastNoticeNumber)
                 {
-                    var noticePopup = new NoticePopup(3)
+                    var noticePopup = new NoticePopup(Const.LastNoticeNumber)
                     {
                         Owner = this
                     };
                     noticePopup.ShowDialog();
                 }
             }
-            catch (Exception ex)
+            catch
             {
                
             }
