@@ -329,8 +329,8 @@ namespace Dorrovia
             {
                 try
                 {
-                    var observerPopup = new NoticePopup(notice.Id) { Owner = this };
-                    observerPopup.ShowDialog();
+                    var noticePopup = new NoticePopup(notice.Id) { Owner = this };
+                    noticePopup.ShowDialog();
                 }
                 catch
                 {

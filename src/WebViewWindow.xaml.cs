@@ -81,7 +81,7 @@ namespace Dorrovia
 
             // Maps the stored names to the page's one-letter codes; unknown values map like Large
             // and Dark.
-            string textSizeBk = _textSize switch
+            string textSizeCode = _textSize switch
             {
                 "Small" => "s",
                 "Medium" => "m",
@@ -89,7 +89,7 @@ namespace Dorrovia
                 _ => "l"
             };
 
-            string themeBk = _theme switch
+            string themeCode = _theme switch
             {
                 "Dark" => "b",
                 "Light" => "w",
@@ -98,7 +98,7 @@ namespace Dorrovia
 
             await DoScript();
 
-            string url = $"{Legacy.Const.Domain}?s={textSizeBk}&t={themeBk}";
+            string url = $"{Legacy.Const.Domain}?s={textSizeCode}&t={themeCode}";
             webView.Source = new Uri(url);
         }
 
@@ -134,8 +134,8 @@ namespace Dorrovia
 
             // Without a selected layout a default PageSetting is used; rates of 1.0 are used when
             // no settings could be read.
-            var ps = _pageSetting ?? new PageSetting();
-            var printer = new TicketPrint(ps, _printerName)
+            var pageSetting = _pageSetting ?? new PageSetting();
+            var printer = new TicketPrint(pageSetting, _printerName)
             {
                 DeviceName = _deviceName,
                 MarkingType = _settings1?.MarkingType ?? MarkingType.Rectangle,

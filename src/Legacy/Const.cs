@@ -71,7 +71,7 @@ namespace Dorrovia.Legacy
         /// offset.
         /// </summary>
         public const double OffsetLeftMm = 67.8;       // "메인" 기본: 왼쪽 여백 (mm)
-        public const double OeffsetTopMm = 19.5;       // "메인" 기본: 위쪽 여백 (mm)
+        public const double OffsetTopMm = 19.5;       // "메인" 기본: 위쪽 여백 (mm)
         public const string SelectedPrinter = "";      // 선택된 프린터 (사용자에 의해 즉시 변경)
         public const bool IsPortrait = false;          // 세로 인쇄 여부 (사용자에 의해 즉시 변경)
         public const bool IsTopLeft = false;
